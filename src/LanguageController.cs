@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class LanguageController : MonoBehaviour {
+
+	public static LanguageController Instance { set; get;}
+
+	void Awake () {
+		Instance = this;
+		SelectLanguage ();
+	}
+	private void SelectLanguage () {
+		switch (Application.systemLanguage.ToString()) {
+		case "Slovak":
+			GamePreferences.Instance.Language = 1;
+			break;
+		case "Czech":
+			GamePreferences.Instance.Language = 1;
+			break;
+		case "English":
+			GamePreferences.Instance.Language = 0;
+			break;
+		default:
+			GamePreferences.Instance.Language = 0;
+			break;
+		}
+	}
+}
