@@ -124,7 +124,7 @@ public static class Host {
 	}
 
 	// Frames of a tenth of a second; what the player sees is printed when it changes
-	public static void Frames (int count) {
+	private static void Frames (int count) {
 		for (int i = 0; i < count; i++) {
 			Engine.Frame (0.1f);
 			foreach ((string name, Func<string> state) in watched) {

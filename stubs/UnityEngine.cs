@@ -208,11 +208,11 @@ namespace UnityEngine {
 
 	public class Animator : Component {
 		public float speed = 1f;
-		public string trigger;
 
-		public void Rebind () => trigger = null;
+		public void Rebind () {
+		}
 
-		public void SetTrigger (string name) => Console.WriteLine (gameObject.name + ": " + (trigger = name));
+		public void SetTrigger (string name) => Console.WriteLine (gameObject.name + ": " + name);
 	}
 
 	public class SpriteRenderer : Component {
