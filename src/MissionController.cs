@@ -12,7 +12,7 @@ public class MissionController : MonoBehaviour {
 													"DOSIAHNI LEVEL 10", "DOSIAHNI LEVEL 20", "DOSIAHNI LEVEL 30", "DOSIAHNI LEVEL 40", "DOSIAHNI LEVEL 50", "DOSIAHNI LEVEL 60", "DOSIAHNI LEVEL 70", "DOSIAHNI LEVEL 80",
 													"DOSIAHNI LEVEL 90", "DOSIAHNI LEVEL 100"
 												};
-	private int[] missionsScoreLimits = new int[] { 2, 3, 4, 5, 6, 7, 8, 9, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 };
+	private int[] missionsLevelLimits = new int[] { 2, 3, 4, 5, 6, 7, 8, 9, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 };
 
 	private bool isShowMission;
 	private bool isMissionDone;
@@ -38,7 +38,7 @@ public class MissionController : MonoBehaviour {
 		}
 	}
 	private void MissionDone () {
-		if (GameController.Instance.GameStatus == 4 && !isMissionDone && GameController.Instance.Level >= missionsScoreLimits[GamePreferences.Instance.MissionIndex]) {
+		if (GameController.Instance.GameStatus == 4 && !isMissionDone && GameController.Instance.Level >= missionsLevelLimits[GamePreferences.Instance.MissionIndex]) {
 			UIController.Instance.UpdateMissionText ((GamePreferences.Instance.Language == 0) ? missionsENG [GamePreferences.Instance.MissionIndex] : missionsSK [GamePreferences.Instance.MissionIndex], true);
 			if (GamePreferences.Instance.MissionIndex < missionsENG.Length - 1) {
 				GamePreferences.Instance.MissionIndex++;
