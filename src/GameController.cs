@@ -278,7 +278,7 @@ public class GameController : MonoBehaviour {
 		isContinue = true;
 
 		// With no enemies left, the level change runs next; otherwise the current wave goes on.
-		IsChangeLevel = EnemiesController.Instance.NumberOfEnemies == 0 ? true : false;
+		IsChangeLevel = EnemiesController.Instance.NumberOfEnemies == 0;
 
 		isLevelUp = false;
 		timerToChangeLevel = 2.5f;
