@@ -155,15 +155,14 @@ public static class Host {
 				break;
 			case "play":
 			case "bonus":
-				game.GameStatus = 2;
-				game.GameOver = false;
-				game.InitGame (command == "bonus");
-				UIController.Instance.UpdateUI ();
-				break;
 			case "continue":
 				game.GameStatus = 2;
 				game.GameOver = false;
-				game.ContinueGame ();
+				if (command == "continue") {
+					game.ContinueGame ();
+				} else {
+					game.InitGame (command == "bonus");
+				}
 				UIController.Instance.UpdateUI ();
 				break;
 			case "stats":

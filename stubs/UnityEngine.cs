@@ -196,10 +196,7 @@ namespace UnityEngine {
 			Say ("paused");
 		}
 
-		public void UnPause () {
-			isPlaying = true;
-			Say ("plays " + clip.name);
-		}
+		public void UnPause () => Play ();
 
 		public void PlayOneShot (AudioClip clip, float volume) => Say (clip.name);
 
